@@ -61,6 +61,14 @@ public class PuzzleSelectionButton : ButtonBase
         }
     }
 
+    public override void OnPointerUp(PointerEventData eventData)
+    {
+        // TouchManagerMenu decides on release whether the press was a tap, so a drag or flick
+        // that cancelled the press does not open the tile here.
+        mouseIsDown = false;
+        UI.pressUIElement = false;
+    }
+
     public override void activate()
     {
         // puzzleID is compared with the centred tile's index, so this arms only when IDs match the

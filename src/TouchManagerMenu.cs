@@ -251,6 +251,7 @@ public class TouchManagerMenu : MonoBehaviour
                 activeButton.deactivate(false);
                 activeButton.setInactive();
                 activeButton = null;
+                isClick = false;
             }
         }
     }
