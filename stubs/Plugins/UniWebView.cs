@@ -22,6 +22,8 @@ public class UniWebViewEdgeInsets
 public struct UniWebViewMessage
 {
     public string path;
+
+    public override string ToString() => "message from the page: " + path;
 }
 
 public class UniWebView : MonoBehaviour
