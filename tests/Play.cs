@@ -51,6 +51,8 @@ public abstract class Play : IDisposable
 
     protected static Vector3 cameraPosition => Camera.main.transform.position;
 
+    protected static void near(Vector3 expected, Vector3 actual) => Assert.True(Vector3.Distance(expected, actual) < 0.01f, expected + " is not " + actual);
+
     protected static GameObject find(string name) => GameObject.Find(name);
 
     protected static Vector3 screen(GameObject go) => Game.screenPosition(go).Value;
