@@ -59,11 +59,13 @@ public class MoreAppsTests : Play
     public void MoreAppsPageLoadsBehindTheProgressBarAndCloses()
     {
         openMenu();
-        run("tap MoreAppsButton", "wait 0.25");
+        run("tap MoreAppsButton", "wait 0.45");
         Assert.Equal(UI.State.moreApps, UI.state);
         Assert.False(TouchManagerMenu.enable);
-        Assert.NotNull(find("Progressbar"));
+        Assert.InRange(find("Bar").transform.localScale.x, 0.05f, 0.9f);
+        run("wait 0.3");
         Assert.Equal(1f, find("Bar").transform.localScale.x);
+        Assert.DoesNotContain("web view shows", printed);
         run("wait 0.4");
         Assert.Null(find("Progressbar"));
         Assert.Contains("web view shows http://www.moreapps.example/MoreApps/index_new.html", printed);
@@ -82,7 +84,7 @@ public class MoreAppsTests : Play
     {
         startWithoutWeb();
         openMenu();
-        run("tap MoreAppsButton", "wait 0.25");
+        run("tap MoreAppsButton", "wait 0.8");
         Assert.Equal(UI.State.startPage, UI.state);
         Assert.NotNull(find("StartPage"));
         run("wait 0.5");

@@ -93,7 +93,9 @@ public class PurchaseTests : Play
         run("wait 1");
         Assert.True(BundleSettings.unlocked);
         Assert.Null(find("LockIcon"));
-        run("down 512 384", "up 512 384", "wait 0.3");
+        run("tap OpenIPAButton", "wait 1");
+        Assert.Null(find("RestoreButton"));
+        run("tap CloseButton", "wait 0.5", "down 512 384", "up 512 384", "wait 0.3");
         Assert.Contains("scene: Puzzle2", printed);
     }
 

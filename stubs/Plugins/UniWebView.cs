@@ -47,11 +47,15 @@ public class UniWebView : MonoBehaviour
 
     public void CleanCache() => page = null;
 
+    /// <summary>The page takes half a second to load.</summary>
     public void Load()
     {
         string error;
         page = Host.readWeb(url, out error);
-        OnLoadComplete?.Invoke(this, error == null, error);
+        LeanTween.delayedCall(gameObject, 0.5f, () =>
+        {
+            if (this) OnLoadComplete?.Invoke(this, error == null, error);
+        });
     }
 
     public void Show()
