@@ -14,6 +14,7 @@ public class CameraMovement : MonoBehaviour
 
     PuzzleManager manager;
     Camera cam;
+    // The zoom of the latest view, the final view's once the puzzle is done.
     float finalZoom;
 
     public void startNewPuzzle()
