@@ -138,7 +138,7 @@ namespace UnityEngine
         public bool enabled { get; set; } = true;
         public Material material { get; set; }
         public int sortingOrder { get; set; }
-        public virtual Bounds bounds => new Bounds { center = transform.position };
+        public virtual Bounds bounds => new Bounds();
     }
 
     public class SpriteRenderer : Renderer
@@ -151,7 +151,7 @@ namespace UnityEngine
             {
                 Vector3 s = transform.lossyScale;
                 Vector2 size = sprite ? sprite.size : Vector2.zero;
-                return new Bounds { center = transform.position, extents = new Vector3(Math.Abs(size.x * s.x) / 2f, Math.Abs(size.y * s.y) / 2f, 0f) };
+                return new Bounds { extents = new Vector3(Math.Abs(size.x * s.x) / 2f, Math.Abs(size.y * s.y) / 2f, 0f) };
             }
         }
     }
@@ -183,10 +183,9 @@ namespace UnityEngine
 
     public class Material : Object
     {
-        public Shader shader { get; }
         public Color color { get; set; } = Color.white;
 
-        public Material(Shader shader) { this.shader = shader; }
+        public Material(Shader shader) { }
     }
 
     public static class Resources
