@@ -96,7 +96,7 @@ public class BundlePreviewPanel : MonoBehaviour
     public void closePanel()
     {
         BundleSettings.destroyLoadingIndicator();
-        LeanTween.alphaCanvas(GetComponent<CanvasGroup>(), 0f, 0.1f).setOnComplete(() => resetLevelOverview()).setOnComplete(() => gameObject.SetActive(false));
+        LeanTween.alphaCanvas(GetComponent<CanvasGroup>(), 0f, 0.1f).setOnComplete(() => { resetLevelOverview(); gameObject.SetActive(false); });
 
         if (!BundleSettings.unlocked)
         {

@@ -52,6 +52,9 @@ public class CameraMoveButton : ButtonBase
         }
         else
         {
+            // A hide still running would deactivate the button on completing.
+            LeanTween.cancel(gameObject);
+            transform.localScale = startScale;
             base.setVisibility(visible);
         }
     }

@@ -69,8 +69,8 @@ public class MoreAppsButton : ButtonBase
 
             string loc = LanguageConverter.convertLan(Application.systemLanguage.ToString().ToLower());
 
-            // Falls back to "en" when the root's first child has no node for the system language.
-            if (xmlData.ChildNodes[0].ChildNodes[0].SelectSingleNode(loc) == null) loc = "en";
+            // Falls back to "en" when the teaser node has no node for the system language.
+            if (xmlData.ChildNodes[0].SelectSingleNode(teaserNodeName).SelectSingleNode(loc) == null) loc = "en";
 
             foreach (XmlAttribute attr in xmlData.ChildNodes[0].SelectSingleNode(teaserNodeName).Attributes)
             {
@@ -109,6 +109,7 @@ public class MoreAppsButton : ButtonBase
             Texture2D tex = new Texture2D(www.texture.width, www.texture.height, TextureFormat.DXT1, false);
             Rect recTmp = new Rect(0, 0, tex.width, tex.height);
             teaserImage.sprite = Sprite.Create(www.texture, recTmp, new Vector2(0.0f, 0.0f), 100.0f);
+            Destroy(tex);
         }
         // Set whether or not the image loaded.
         isInit = true;

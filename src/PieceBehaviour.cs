@@ -191,7 +191,7 @@ public class PieceBehaviour : MonoBehaviour
     }
 
     public void inputEnd () {
-        float fitScale = Mathf.Clamp(GetComponent<SpriteRenderer>().bounds.extents.x, 0, 8);
+        float fitScale = Mathf.Clamp(fit.GetComponent<SpriteRenderer>().bounds.extents.x, 0, 8);
         fitScale = Utils.convertRange(0, 8, 0, 1, fitScale);
 
         float currentScale = Mathf.Clamp(GetComponent<SpriteRenderer>().bounds.extents.x, 0, 8);

@@ -54,7 +54,7 @@ public class TouchManager : MonoBehaviour
             {
                 TouchMoved(touch.position, fingerID);
             }
-            else if (touch.phase == TouchPhase.Ended)
+            else if (touch.phase == TouchPhase.Ended || touch.phase == TouchPhase.Canceled)
             {
                 TouchRelease(touch.position, fingerID);
             }
@@ -106,7 +106,7 @@ public class TouchManager : MonoBehaviour
                 // too.
                 PieceBehaviour pieceB = hit.transform.GetComponent<PieceBehaviour>();
 
-                if (pieceB.pickedUp == false)
+                if (pieceB == null || pieceB.pickedUp == false)
                 {
                     PieceAnimation pieceA = hit.transform.GetComponent<PieceAnimation>();
                     if (pieceA && allowAnimalAnimation)

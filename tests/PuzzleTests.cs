@@ -78,6 +78,17 @@ public class PuzzleTests : Play
     }
 
     [Fact]
+    public void ATapOnAnOutlineThatHasItsOwnColliderStartsNothing()
+    {
+        // An outline may carry a collider; setInactive turns it off once the outline is filled.
+        outline(0).AddComponent<BoxCollider2D>();
+        run("down " + xy(screen(outline(0))), "up " + xy(screen(outline(0))), "wait 0.1");
+        place(0);
+        Assert.Equal("Barn", find("FittetPieces").transform.GetChild(0).name);
+        Assert.False(outline(0).GetComponent<BoxCollider2D>().enabled);
+    }
+
+    [Fact]
     public void PlacedPiecesHopWithTheirSoundAndAnimalsBreathe()
     {
         place(0);
