@@ -60,13 +60,11 @@ namespace UnityEngine
         public override string ToString() => string.Format(CultureInfo.InvariantCulture, "({0:F2}, {1:F2}, {2:F2})", x, y, z);
     }
 
-    /// <summary>Holds the Euler angles it was made from.</summary>
+    /// <summary>Nothing reads a rotation, so every one is the same.</summary>
     public struct Quaternion
     {
-        public Vector3 eulerAngles;
-
         public static Quaternion identity => new Quaternion();
-        public static Quaternion Euler(Vector3 euler) => new Quaternion { eulerAngles = euler };
+        public static Quaternion Euler(Vector3 euler) => identity;
     }
 
     public struct Color
