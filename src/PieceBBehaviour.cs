@@ -26,11 +26,11 @@ public class PieceBBehaviour : MonoBehaviour {
 	public void setActive(){
 
 		// Keeps the resting scale, shrinks to 30% of it, then grows back over 0.18 s.
-		Vector3 a = transform.localScale;
+		Vector3 restScale = transform.localScale;
 
 		transform.localScale = transform.localScale * 0.3f;
 
-		LeanTween.scale (gameObject, a, 0.18f).setEase (LeanTweenType.easeOutQuart);
+		LeanTween.scale (gameObject, restScale, 0.18f).setEase (LeanTweenType.easeOutQuart);
 	}
 
 	public void setInactive(){

@@ -93,16 +93,16 @@ public class PuzzleManager : MonoBehaviour
 
         }
         advanceALB.Sort ();
-        List<int> aPlus = new List<int> ();
-        aPlus.Add (0);
+        List<int> stageStarts = new List<int> ();
+        stageStarts.Add (0);
         for (int i = 1; i < advanceALB.Count; i++)
         {
             if (advanceALB[i] != advanceALB[i - 1])
             {
-                aPlus.Add (i);
+                stageStarts.Add (i);
             }
         }
-        advanceALB = aPlus;
+        advanceALB = stageStarts;
 
     }
 

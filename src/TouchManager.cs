@@ -68,8 +68,8 @@ public class TouchManager : MonoBehaviour
 
         RaycastHit2D[] hits = Physics2D.GetRayIntersectionAll(ray, Mathf.Infinity);
         PieceBehaviour pieceTouch = null;
-        bool pieceEnableA = false;
-        bool pieceEnableB = false;
+        bool draggableHit = false;
+        bool animatedHit = false;
         bool allowAnimalAnimation = true;
 
         // A first pass checks whether a draggable piece and a placed animated piece share the
@@ -80,15 +80,15 @@ public class TouchManager : MonoBehaviour
             Collider2D hit = hits[i].collider;
             if (hit.transform.GetComponent<PieceBehaviour>() && hit.transform.GetComponent<PieceBehaviour>().enabled == true)
             {
-                pieceEnableA = true;
+                draggableHit = true;
             }
             if (hit.transform.GetComponent<PieceAnimation>())
             {
-                pieceEnableB = true;
+                animatedHit = true;
             }
 
         }
-        if (pieceEnableA && pieceEnableB)
+        if (draggableHit && animatedHit)
         {
             allowAnimalAnimation = false;
         }
@@ -104,23 +104,23 @@ public class TouchManager : MonoBehaviour
                 
                 // Placed pieces keep their disabled PieceBehaviour, so this finds one for them
                 // too.
-                PieceBehaviour pieceB = hit.transform.GetComponent<PieceBehaviour>();
+                PieceBehaviour pieceBehaviour = hit.transform.GetComponent<PieceBehaviour>();
 
-                if (pieceB == null || pieceB.pickedUp == false)
+                if (pieceBehaviour == null || pieceBehaviour.pickedUp == false)
                 {
-                    PieceAnimation pieceA = hit.transform.GetComponent<PieceAnimation>();
-                    if (pieceA && allowAnimalAnimation)
+                    PieceAnimation pieceAnimation = hit.transform.GetComponent<PieceAnimation>();
+                    if (pieceAnimation && allowAnimalAnimation)
                     {
-                        pieceA.inputStart();
+                        pieceAnimation.inputStart();
                         // A tap that starts an animation ends handling, and no drag begins.
                         return;
                     }
-                    else if (pieceB && pieceB.enabled == true)
+                    else if (pieceBehaviour && pieceBehaviour.enabled == true)
                     {
-                        pieceTouch = pieceB;
-                        TouchInstance touchInsta = new TouchInstance();
-                        touchInsta.init(pieceTouch, fingerID);
-                        touchList.Add(touchInsta);
+                        pieceTouch = pieceBehaviour;
+                        TouchInstance touchInstance = new TouchInstance();
+                        touchInstance.init(pieceTouch, fingerID);
+                        touchList.Add(touchInstance);
                         pieceTouch.inputStart(inputPos);
                     }
                 }

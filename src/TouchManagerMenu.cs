@@ -14,7 +14,7 @@ public class TouchManagerMenu : MonoBehaviour
     public static bool touchBegan = false;
     private Touch touch; // The active touch
     private Vector3 previousTouchPosition; // Used for calculating the next step of the camera based on the amount the touch has moved
-    private Vector3 startTouchPos2; // Start position of a user input click
+    private Vector3 startClickPos; // Start position of a user input click
     private float maxSpeed; // The max speed the camera has
     private float xDistance; // Used for calculating the position to lerp to
     private float yDistance; // Used for calculating the position to lerp to
@@ -129,11 +129,11 @@ public class TouchManagerMenu : MonoBehaviour
         else
         {
             // Only the first finger is read; the Stationary and Canceled phases do nothing.
-            OnSceeenTouch();
+            OnScreenTouch();
         }
     }
 
-    void OnSceeenTouch()
+    void OnScreenTouch()
     {
         if (Input.touchCount <= 0)
             return;
@@ -217,7 +217,7 @@ public class TouchManagerMenu : MonoBehaviour
 
         startTouchPos = Utils.GetWorldPositionOnPlane(Input.mousePosition, transform.position.z);
 
-        startTouchPos2 = Camera.main.ScreenToWorldPoint(Input.mousePosition);
+        startClickPos = Camera.main.ScreenToWorldPoint(Input.mousePosition);
         touchDist = 0f;
 
 
@@ -263,7 +263,7 @@ public class TouchManagerMenu : MonoBehaviour
         {
             // A tap needs less than 0.4 world units of horizontal pointer travel. The hit tile
             // must also be the centred one, and no camera tween may be running.
-            if (Mathf.Abs(Camera.main.ScreenToWorldPoint(Input.mousePosition).x - startTouchPos2.x) < 0.4f)
+            if (Mathf.Abs(Camera.main.ScreenToWorldPoint(Input.mousePosition).x - startClickPos.x) < 0.4f)
             {
                 Ray ray = Camera.main.ScreenPointToRay(Input.mousePosition);
                 RaycastHit2D hit = Physics2D.GetRayIntersection(ray, Mathf.Infinity);
