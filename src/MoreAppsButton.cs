@@ -29,7 +29,7 @@ public class MoreAppsButton : ButtonBase
     void Awake()
     {
         // The parent survives scene loads, so the loaded teaser stays.
-        DontDestroyOnLoad(transform.parent.transform);
+        DontDestroyOnLoad(transform.parent);
         callback = new onUpEvent(openURL);
         xPos = rectTrans.anchoredPosition.x;
         // The hidden position is 400 units right of the layout position, so 120 becomes 520.
@@ -56,14 +56,14 @@ public class MoreAppsButton : ButtonBase
             xmlData = new XmlDocument();
             // With no resolver, external entities and DTDs are not fetched.
             xmlData.XmlResolver = null;
-            xmlData.LoadXml(www.text.ToString());
+            xmlData.LoadXml(www.text);
 
             // The teaserName attribute of this node names the node that holds the teaser itself.
             foreach (XmlAttribute attr in xmlData.ChildNodes[0].SelectSingleNode(teaserName).Attributes)
             {
                 if (attr.Name == "teaserName")
                 {
-                    teaserNodeName = attr.InnerText.ToString();
+                    teaserNodeName = attr.InnerText;
                 }
             }
 
@@ -76,16 +76,16 @@ public class MoreAppsButton : ButtonBase
             {
                 if (attr.Name == "image")
                 {
-                    imageURL = attr.InnerText.ToString();
+                    imageURL = attr.InnerText;
                     print(imageURL);
                 }
                 if (attr.Name == "labelColor")
                 {
-                    colorString = attr.InnerText.ToString();
+                    colorString = attr.InnerText;
                 }
             }
 
-            labelText = xmlData.ChildNodes[0].SelectSingleNode(teaserNodeName).SelectSingleNode(loc).InnerText.ToString();
+            labelText = xmlData.ChildNodes[0].SelectSingleNode(teaserNodeName).SelectSingleNode(loc).InnerText;
 
             label.color = Utils.HexToColor(colorString);
             label.text = labelText;

@@ -68,7 +68,7 @@ public class PieceBehaviour : MonoBehaviour
         shadow.transform.localScale = new Vector3 (1, 1, 1);
         shadow.transform.localRotation = Quaternion.Euler (new Vector3 (0, 0, 0));
 
-        SpriteRenderer renderer = shadow.AddComponent(typeof(SpriteRenderer)) as SpriteRenderer;
+        SpriteRenderer renderer = shadow.AddComponent<SpriteRenderer>();
         renderer.sprite = gameObject.GetComponent<SpriteRenderer>().sprite;
         // One order below the piece, so the shadow always draws behind it.
         renderer.sortingOrder = startSortLayer - 1;

@@ -62,7 +62,7 @@ public class PuzzleManager : MonoBehaviour
             GameObject go = new GameObject (child.name);
             SpriteRenderer renderer = go.AddComponent<SpriteRenderer> ();
             renderer.sprite = spriteRenderer.sprite;
-            PieceBehaviour pBehaviour = go.gameObject.AddComponent<PieceBehaviour> ();
+            PieceBehaviour pBehaviour = go.AddComponent<PieceBehaviour> ();
             pBehaviour.init (bBehaviour.gameObject, spriteRenderer.sortingOrder, bBehaviour.newSortOrder, bBehaviour.grabSortOrder, child.localScale, bBehaviour.animal, bBehaviour.soundString);
             go.transform.SetParent (piecesA.transform);
 
@@ -184,7 +184,7 @@ public class PuzzleManager : MonoBehaviour
     void startParticle()
     {
         SoundFX.playSound("Tusch", "SFX");
-        GameObject konfetti = GameObject.Instantiate((Resources.Load("Konfetti/Konfetti") as GameObject));
+        GameObject konfetti = GameObject.Instantiate(Resources.Load("Konfetti/Konfetti") as GameObject);
         particle = konfetti.GetComponent<ParticleSystem>();
         Vector3 pos = Camera.main.transform.position;
         pos.y -= 6.5f;

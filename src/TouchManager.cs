@@ -139,7 +139,6 @@ public class TouchManager : MonoBehaviour
     }
     void TouchRelease(Vector3 inputPos, int fingerID)
     {
-        Vector3 screenPos = Utils.getTouchPos(inputPos);
         TouchInstance touchIns = getTouchInstance(fingerID);
         if (touchIns != null)
         {

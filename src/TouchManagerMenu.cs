@@ -37,7 +37,7 @@ public class TouchManagerMenu : MonoBehaviour
     private float touchDist;
     private Vector3 startTouchPos; // input start position
 
-    [RangeAttribute(0f, 30f)] public float speed = 5f; // The speed that the camera transitions to the target position.
+    [Range(0f, 30f)] public float speed = 5f; // The speed that the camera transitions to the target position.
     public float releaseFactor = 6f;
     [HideInInspector]
     public int activeObject;

@@ -33,12 +33,4 @@ public static class Utils
     {
         return newStart + (value - originalStart) * (newEnd - newStart) / (originalEnd - originalStart);
     }
-
-    /// <summary>
-    /// A touch's screen position at the depth of the puzzle's plane, z = 0.
-    /// </summary>
-    public static Vector3 getTouchPos(Vector3 inputPos)
-    {
-        return new Vector3(inputPos.x, inputPos.y, -Camera.main.transform.position.z);
-    }
 }

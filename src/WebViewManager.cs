@@ -50,7 +50,7 @@ public class WebViewManager : MonoBehaviour {
 			webView = null;
 			UI.closeWebview();
 		} else {
-			string url = message.path.ToString ();
+			string url = message.path;
 			print (message);
 			Application.OpenURL (url);
 		}
