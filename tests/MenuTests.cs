@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-/// <summary>Jobs 1, 2, 3 and 10: the start page, the menu swipe, opening a puzzle, the home button.</summary>
+/// <summary>The start page, the menu swipe, opening a puzzle, the home button.</summary>
 public class MenuTests : Play
 {
     [Fact]

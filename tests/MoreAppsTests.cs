@@ -3,7 +3,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>Jobs 11 and 12: the teaser button and the More Apps page.</summary>
+/// <summary>The teaser button and the More Apps page.</summary>
 public class MoreAppsTests : Play
 {
     static Text label => find("TeaserLabel").GetComponent<Text>();

@@ -4,7 +4,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>Jobs 4, 5 and 6: the purchase dialog, its parental gate, purchase and restore.</summary>
+/// <summary>The purchase dialog, its parental gate, purchase and restore.</summary>
 public class PurchaseTests : Play
 {
     public PurchaseTests()

@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-/// <summary>Jobs 7, 8 and 9: playing a puzzle, tapping placed pieces, the move buttons.</summary>
+/// <summary>Playing a puzzle, tapping placed pieces, the move buttons.</summary>
 public class PuzzleTests : Play
 {
     public PuzzleTests()

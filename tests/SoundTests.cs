@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-/// <summary>Job 13: named sounds in the example's SFX folders.</summary>
+/// <summary>Named sounds in the example's SFX folders.</summary>
 public class SoundTests : Play
 {
     static AudioSource source(string name) => find(name).GetComponent<AudioSource>();
