@@ -75,11 +75,9 @@ namespace UnityEngine
             if (!was && activeInHierarchy) Host.activate(this);
         }
 
-        public T AddComponent<T>() where T : Component => (T)AddComponent(typeof(T));
-
-        public Component AddComponent(Type type)
+        public T AddComponent<T>() where T : Component
         {
-            Component c = (Component)Activator.CreateInstance(type);
+            T c = Activator.CreateInstance<T>();
             c.gameObject = this;
             components.Add(c);
             c.attached();
